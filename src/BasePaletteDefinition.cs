@@ -1,0 +1,91 @@
+using System.Windows;
+using System.Windows.Media.Animation;
+
+namespace ZenroLix.Palette {
+    /// <summary>
+    /// Steps through the allowed characters one per flip, wrapping around the end, until the target
+    /// character is shown.
+    /// </summary>
+    public abstract class BasePaletteDefinition : PaletteTextControl {
+
+        private bool _OnAnim = false;
+        private int pos = -1, toValue = -1;
+        private bool nextQuit = false;
+
+        protected abstract string DefinitionCase { get; }
+        protected abstract string DefinitionNoCase { get; }
+
+        public event EndAnimationEventHandler CompletAnim;
+
+        private void OnCompleteAnim() {
+            CompletAnim?.Invoke();
+        }
+
+        public bool OnAnim {
+            get => _OnAnim;
+            private set {
+                _OnAnim = value;
+                OnPropertyChanged(nameof(OnAnim));
+            }
+        }
+
+        protected override void SetAll(SetMode mode = SetMode.All) {
+            base.SetAll(mode);
+        }
+
+        /// <summary>
+        /// Maps the first characters of from and to to positions in the comparison string; an empty
+        /// or null value, or a character missing from it (LastIndexOf gives -1), starts or ends at
+        /// position 0 or -1.
+        /// </summary>
+        protected void MoveTo(string from, string to) {
+            int a = 0, b = 0;
+            if (!string.IsNullOrEmpty(from)) {
+                a = DefinitionNoCase.LastIndexOf(from[0]);
+            }
+            if (!string.IsNullOrEmpty(to)) {
+                b = DefinitionNoCase.LastIndexOf(to[0]);
+            }
+            MoveTo(a, b);
+        }
+
+        protected void MoveTo(int from, int to) {
+            // Starts one after from so the first flip already shows the next character; with 37
+            // characters and from 36, pos is 0.
+            pos = (from + 1) % DefinitionCase.Length;
+            toValue = to;
+            EndAnimationEventHandler endA = null;
+            nextQuit = false;
+            endA = new EndAnimationEventHandler(() => {
+                // Runs on the flip after the target was shown: detaches itself and reports the end
+                // once.
+                if (nextQuit) {
+                    //...break the anim
+                    EndAnim -= endA;
+                    OnAnim = false;
+                    RaiseEvents();
+                    OnCompleteAnim();
+                }
+
+                // Each call sets Text, which starts the next flip whose end calls this handler
+                // again.
+                Text = DefinitionCase[pos].ToString();
+
+                if (pos == toValue) {
+                    nextQuit = true;
+                } else {
+                    pos = (pos + 1) % DefinitionCase.Length;
+                }
+            });
+
+            // A move that arrives while one is running is dropped.
+            if (OnAnim) {
+
+            } else {
+                OnAnim = true;
+                EndAnim += endA;
+                endA.Invoke();
+            }
+        }
+    }
+}

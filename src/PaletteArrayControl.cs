@@ -1,0 +1,87 @@
+using System;
+using System.ComponentModel;
+using System.Threading;
+using System.Windows;
+
+namespace ZenroLix.Palette {
+
+    /// <summary>
+    /// Shows the strings of Array one after another, waiting Pause milliseconds between them.
+    /// </summary>
+    public class PaletteArrayControl : PaletteStringControl {
+        private int pos = -1;
+        private bool onAnimation = false;
+
+        /// <summary>
+        /// Milliseconds; Thread.Sleep blocks the UI thread for this time between texts.
+        /// </summary>
+        public static readonly DependencyProperty PauseProperty =
+            DependencyProperty.Register("Pause", typeof(int), typeof(PaletteArrayControl), new PropertyMetadata(1000));
+
+        public int Pause {
+            get { return (int)GetValue(PauseProperty); }
+            set { SetValue(PauseProperty, value); }
+        }
+
+        public static readonly DependencyProperty ArrayProperty =
+            DependencyProperty.Register("Array", typeof(object), typeof(PaletteArrayControl), new PropertyMetadata(null,
+                (ss, ee) => {
+                    PaletteArrayControl a = ss as PaletteArrayControl;
+                    if (ee.NewValue == null) {
+                        a.ClearText();
+                    } else {
+                        Type type = ee.NewValue.GetType();
+                        // Anything but a string array clears the text.
+                        if (!type.IsArray || !type.GetElementType().Equals(typeof(string))) {
+                            a.ClearText();
+                        } else {
+                            // Before loading or in the designer only the first string is shown,
+                            // with no chain of flips.
+                            if (!a.IsInitialized || DesignerProperties.GetIsInDesignMode(a)) {
+                                a.SetText();
+                            } else {
+                                a.StartText();
+                            }
+                        }
+                    }
+                }));
+
+        public object Array {
+            get => GetValue(ArrayProperty);
+            set => SetValue(ArrayProperty, value);
+        }
+
+        /// <summary>
+        /// Advances pos before reading, so after a reset to -1 the first call shows element 0; an
+        /// empty array throws here.
+        /// </summary>
+        private void SetText() {
+            string[] a = (string[])Array;
+            Text = a[++pos];
+        }
+
+        private void StartText() {
+            pos = -1;
+            string[] ss = (string[])Array;
+            EndAnimationEventHandler d = null;
+            d = new EndAnimationEventHandler(() => {
+                // Each finished char move shows the next string until the last one, then the
+                // handler removes itself.
+                if (pos + 1 < ss.Length) {
+                    Thread.Sleep(Pause);
+                    SetText();
+                } else {
+                    CompletAnim -= d;
+                }
+            });
+            CompletAnim += d;
+
+            SetText();
+        }
+
+        private void ClearText() {
+            pos = -1;
+            Text = null;
+        }
+    }
+}
