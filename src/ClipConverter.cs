@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows;
 using System.Windows.Markup;
+using System.Windows.Media;
 
 namespace ZenroLix.Palette
 {
@@ -26,11 +27,16 @@ namespace ZenroLix.Palette
         public ClipConverterPosition Position { get; set; } = ClipConverterPosition.Top;
 
         /// <summary>
-        /// This always returns null, whatever the values or Position are.
+        /// Values are ActualWidth and ActualHeight; Top gives the upper half and Bottom the lower
+        /// half, as Geometry.GetGeometry does for an element.
         /// </summary>
         public object? Convert(object[] values, Type targetType, object? parameter, CultureInfo culture)
         {
-            return null;
+            double width = (double)values[0], height = (double)values[1];
+            if (Position == ClipConverterPosition.Top)
+                return new RectangleGeometry(new Rect(0, 0, width, height / 2));
+            else
+                return new RectangleGeometry(new Rect(0, height / 2, width, height / 2));
         }
 
         public object[] ConvertBack(object? value, Type[] targetTypes, object? parameter, CultureInfo culture)

@@ -20,6 +20,7 @@ namespace ZenroLix.Palette {
                         // No flip when the old value was null, so the first content just appears.
                         if (ee.OldValue == null) {
                             //...initial set
+                            a.SetAll();
                         } else {
                             if (DesignerProperties.GetIsInDesignMode(a)) {
                                 a.paletteTop.Content = a.Content;

@@ -65,7 +65,7 @@ namespace ZenroLix.Palette
         public static readonly DependencyProperty NumericBackgroundProperty = DependencyProperty.Register
             ("NumericBackground", typeof(Brush), typeof(PaletteTimeControl), new PropertyMetadata(Brushes.Black));
         public static readonly DependencyProperty NumericCornerRadiusProperty = DependencyProperty.Register
-            ("NumericCornerRadius", typeof(CornerRadius), typeof(PaletteTimeControl), new PropertyMetadata(null));
+            ("NumericCornerRadius", typeof(CornerRadius), typeof(PaletteTimeControl), new PropertyMetadata(new CornerRadius()));
         public static readonly DependencyProperty NumericBorderBrushProperty = DependencyProperty.Register
             ("NumericBorderBrush", typeof(Brush), typeof(PaletteTimeControl), new PropertyMetadata(null));
         public static readonly DependencyProperty NumericBorderThicknessProperty = DependencyProperty.Register
