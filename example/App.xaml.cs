@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ZenroLix.Palette.Example
+{
+    public partial class App : Application
+    {
+    }
+}
