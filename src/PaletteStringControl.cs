@@ -19,7 +19,13 @@ namespace ZenroLix.Palette {
 
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(PaletteStringControl), new PropertyMetadata(null,
-                (ss, ee) => (ss as PaletteStringControl)?.UpdateText()));
+                (ss, ee) => (ss as PaletteStringControl)?.UpdateText(), (ss, ee) => {
+                    // Coercion runs on every set: the same text again moves nothing and raises no
+                    // change, so its end is reported here.
+                    PaletteStringControl a = ss as PaletteStringControl;
+                    if (a.panel != null && Equals(ee, a.Text)) a.CharCompletAnim();
+                    return ee;
+                }));
 
         [Category("Palette")]
         public string Text {
