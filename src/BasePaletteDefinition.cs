@@ -51,8 +51,12 @@ namespace ZenroLix.Palette {
 
         protected void MoveTo(int from, int to) {
             // Starts one after from so the first flip already shows the next character; with 37
-            // characters and from 36, pos is 0.
-            pos = (from + 1) % DefinitionCase.Length;
+            // characters and from 36, pos is 0. A move that arrives while one is running keeps its
+            // position, unless the last flip is under way, so the flips go on from the character
+            // shown to the new target.
+            if (!OnAnim || nextQuit) {
+                pos = (from + 1) % DefinitionCase.Length;
+            }
             toValue = to;
             EndAnimationEventHandler endA = null;
             nextQuit = false;
@@ -78,7 +82,7 @@ namespace ZenroLix.Palette {
                 }
             });
 
-            // A move that arrives while one is running is dropped.
+            // A move that arrives while one is running only gives it the new target above.
             if (OnAnim) {
 
             } else {

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
@@ -19,8 +20,24 @@ namespace ZenroLix.Palette
     /// </summary>
     public class Geometry : MarkupExtension
     {
+        private static readonly ConditionalWeakTable<DependencyObject, Geometry> targets = new ConditionalWeakTable<DependencyObject, Geometry>();
+
         private static DependencyProperty ReferenceBindingSinkProperty = DependencyProperty.RegisterAttached("ReferenceBindingSink",
-            typeof(object), typeof(Geometry), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+            typeof(object), typeof(Geometry), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits, (dependencyObject, e) =>
+            {
+                // The Reference binding often resolves only after ProvideValue, once the target is in
+                // its tree, so the referenced element is taken here, whenever the sink gets one.
+                // The clip is rebuilt on every size change of the referenced element. Until the
+                // first change, no clip is set.
+                if (targets.TryGetValue(dependencyObject, out Geometry? geometry) && e.NewValue is FrameworkElement element)
+                {
+                    element.SizeChanged += (a, b) =>
+                    {
+                        UIElement ui = dependencyObject as UIElement;
+                        ui.Clip = geometry.GetGeometry(element);
+                    };
+                }
+            }));
 
         public BindingBase? Reference { get; set; }
 
@@ -41,18 +58,10 @@ namespace ZenroLix.Palette
                 DependencyObject dependencyObject = (DependencyObject)target.TargetObject;
 
                 // The Reference binding is resolved through a private inherited attached property,
-                // so it can be evaluated in the target's own context.
+                // so it can be evaluated in the target's own context; the sink's callback finds this
+                // extension for the target.
+                targets.AddOrUpdate(dependencyObject, this);
                 BindingOperations.SetBinding(dependencyObject, ReferenceBindingSinkProperty, this.Reference);
-                var reference = dependencyObject.GetValue(ReferenceBindingSinkProperty);
-
-                FrameworkElement? element = reference as FrameworkElement;
-                // The clip is rebuilt on every size change of the referenced element. Until the
-                // first change, no clip is set.
-                element.SizeChanged += (a, b) =>
-                {
-                    UIElement ui = dependencyObject as UIElement;
-                    ui.Clip = GetGeometry(element);
-                };
 
                 // null is returned as the property value because the clip is applied by the
                 // handler instead.

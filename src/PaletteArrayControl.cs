@@ -11,6 +11,7 @@ namespace ZenroLix.Palette {
     public class PaletteArrayControl : PaletteStringControl {
         private int pos = -1;
         private bool onAnimation = false;
+        private EndAnimationEventHandler chain = null;
 
         /// <summary>
         /// Milliseconds; Thread.Sleep blocks the UI thread for this time between texts.
@@ -31,8 +32,8 @@ namespace ZenroLix.Palette {
                         a.ClearText();
                     } else {
                         Type type = ee.NewValue.GetType();
-                        // Anything but a string array clears the text.
-                        if (!type.IsArray || !type.GetElementType().Equals(typeof(string))) {
+                        // Anything but a string array with at least one string clears the text.
+                        if (!type.IsArray || !type.GetElementType().Equals(typeof(string)) || ((string[])ee.NewValue).Length == 0) {
                             a.ClearText();
                         } else {
                             // Before loading or in the designer only the first string is shown,
@@ -53,7 +54,7 @@ namespace ZenroLix.Palette {
 
         /// <summary>
         /// Advances pos before reading, so after a reset to -1 the first call shows element 0; an
-        /// empty array throws here.
+        /// empty array never gets here.
         /// </summary>
         private void SetText() {
             string[] a = (string[])Array;
@@ -61,6 +62,8 @@ namespace ZenroLix.Palette {
         }
 
         private void StartText() {
+            // The chain of an earlier Array stops, so that only this one advances pos.
+            CompletAnim -= chain;
             pos = -1;
             string[] ss = (string[])Array;
             EndAnimationEventHandler d = null;
@@ -75,11 +78,13 @@ namespace ZenroLix.Palette {
                 }
             });
             CompletAnim += d;
+            chain = d;
 
             SetText();
         }
 
         private void ClearText() {
+            CompletAnim -= chain;
             pos = -1;
             Text = null;
         }

@@ -35,26 +35,27 @@ namespace ZenroLix.Palette {
                             a.DisableAnim = false;
                             a.SetAll();
                         } else {
-                            string from = a.DefinitionCase[0].ToString();
+                            string from = a.Convert(a.DefinitionCase[0].ToString());
                             if (ee.OldValue != null) {
                                 from = a.Convert(ee.OldValue.ToString());
                             }
-                            // When not initialized NewValue is only null if the coerce callback
-                            // returned null for a null value.
-                            string to = a.Convert(ee.NewValue.ToString());
+                            // NewValue is null only if the coerce callback returned null for a null
+                            // value; the card then steps back to the first allowed character.
+                            string to = a.Convert((ee.NewValue ?? a.DefinitionCase[0]).ToString());
                             if (!from.Equals(to))
                                 a.MoveTo(from, to);
                         }
                     }
                 }, (ss, ee) => {
                     // Coercion keeps only the first character and replaces an empty or unknown one
-                    // with the first allowed character.
+                    // with the first allowed character. The lookup is ordinal, as in MoveTo, so a
+                    // character that a culture comparison ignores counts as unknown.
                     if (ee == null) return null;
                     PaletteCharControl a = (ss as PaletteCharControl);
                     string n = a.DefinitionCase[0].ToString();
                     try {
                         n = a.Convert(((string)ee)[0].ToString());
-                        if (a.DefinitionNoCase.IndexOf(n) == -1)
+                        if (a.DefinitionNoCase.IndexOf(n, StringComparison.Ordinal) == -1)
                             n = a.DefinitionCase[0].ToString();
                     } catch {
                     }

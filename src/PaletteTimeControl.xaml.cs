@@ -117,11 +117,11 @@ namespace ZenroLix.Palette
 
         #region theradonly && Private Vars
         private StackPanel? panel = null;
+        private DispatcherTimer? timer = null;
         /// <summary>
-        /// This starts at the current time string, so the first timer tick in the same second does
-        /// not refresh.
+        /// This starts empty, so the first refresh fills the boxes whatever the second.
         /// </summary>
-        private string lastTime = DateTime.Now.ToLongTimeString();
+        private string lastTime = string.Empty;
         private string? _H0 = null;
         private string? _H1 = null;
         private string? _M0 = null;
@@ -133,6 +133,14 @@ namespace ZenroLix.Palette
         static PaletteTimeControl()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(PaletteTimeControl), new FrameworkPropertyMetadata(typeof(PaletteTimeControl)));
+        }
+
+        public PaletteTimeControl()
+        {
+            // The timer stops while the control is out of the window and starts again when it is
+            // back.
+            Loaded += (ss, ee) => timer?.Start();
+            Unloaded += (ss, ee) => timer?.Stop();
         }
 
         #region Use Functions
@@ -156,8 +164,10 @@ namespace ZenroLix.Palette
             {
                 // This constructor overload starts the timer at once. Ticking every 100 ms keeps
                 // the displayed second at most about 100 ms behind; UpdateTime itself skips ticks
-                // that fall within the same second.
-                DispatcherTimer timer = new DispatcherTimer(TimeSpan.FromMilliseconds(100), DispatcherPriority.Send, (ss, ee) =>
+                // that fall within the same second. The timer of an earlier template is stopped, so
+                // only one ticks.
+                timer?.Stop();
+                timer = new DispatcherTimer(TimeSpan.FromMilliseconds(100), DispatcherPriority.Send, (ss, ee) =>
                {
                    UpdateTime();
                }, Dispatcher);
