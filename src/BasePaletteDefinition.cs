@@ -53,13 +53,16 @@ namespace ZenroLix.Palette {
             // Starts one after from so the first flip already shows the next character; with 37
             // characters and from 36, pos is 0. A move that arrives while one is running keeps its
             // position, unless the last flip is under way, so the flips go on from the character
-            // shown to the new target.
+            // shown to the new target; if that is the character folding in, this flip is the last.
             if (!OnAnim || nextQuit) {
                 pos = (from + 1) % DefinitionCase.Length;
+                nextQuit = false;
+            } else if ((pos + DefinitionCase.Length - 1) % DefinitionCase.Length == to) {
+                pos = to;
+                nextQuit = true;
             }
             toValue = to;
             EndAnimationEventHandler endA = null;
-            nextQuit = false;
             endA = new EndAnimationEventHandler(() => {
                 // Runs on the flip after the target was shown: detaches itself and reports the end
                 // once.
