@@ -220,8 +220,8 @@ namespace ZenroLix.Palette {
             objectAnimationUsingKeyFrames.Duration = new TimeSpan();
             Storyboard.SetTargetProperty(objectAnimationUsingKeyFrames, new PropertyPath("Visibility"));
             Storyboard.SetTarget(objectAnimationUsingKeyFrames, frontBottom);
-            DiscreteObjectKeyFrame discreteObjectKeyFrame1 = new DiscreteObjectKeyFrame(Visibility.Hidden, new TimeSpan(0, 0, 0, 0, 0));
-            objectAnimationUsingKeyFrames.KeyFrames.Add(discreteObjectKeyFrame1);
+            DiscreteObjectKeyFrame discreteObjectKeyFrame = new DiscreteObjectKeyFrame(Visibility.Hidden, new TimeSpan(0, 0, 0, 0, 0));
+            objectAnimationUsingKeyFrames.KeyFrames.Add(discreteObjectKeyFrame);
             storyboard.Children.Add(objectAnimationUsingKeyFrames);
 
             // The Completed handler reads the field, so a later StartAnimation replacing the field
@@ -261,8 +261,8 @@ namespace ZenroLix.Palette {
             objectAnimationUsingKeyFrames.Duration = new TimeSpan();
             Storyboard.SetTargetProperty(objectAnimationUsingKeyFrames, new PropertyPath("Visibility"));
             Storyboard.SetTarget(objectAnimationUsingKeyFrames, frontBottom);
-            DiscreteObjectKeyFrame discreteObjectKeyFrame1 = new DiscreteObjectKeyFrame(Visibility.Visible, new TimeSpan(0, 0, 0, 0, 0));
-            objectAnimationUsingKeyFrames.KeyFrames.Add(discreteObjectKeyFrame1);
+            DiscreteObjectKeyFrame discreteObjectKeyFrame = new DiscreteObjectKeyFrame(Visibility.Visible, new TimeSpan(0, 0, 0, 0, 0));
+            objectAnimationUsingKeyFrames.KeyFrames.Add(discreteObjectKeyFrame);
             storyboard.Children.Add(objectAnimationUsingKeyFrames);
 
             storyboard.Completed += (a, b) => {
