@@ -208,7 +208,7 @@ namespace ZenroLix.Palette {
             Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath("RenderTransform.ScaleY"));
             Storyboard.SetTarget(doubleAnimation, frontTop);
             doubleAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(AnimationTime));
-            doubleAnimation.BeginTime = TimeSpan.FromSeconds(0);
+            doubleAnimation.BeginTime = TimeSpan.Zero;
             doubleAnimation.From = 1;
             doubleAnimation.To = 0;
             storyboard.Children.Add(doubleAnimation);
@@ -217,10 +217,10 @@ namespace ZenroLix.Palette {
             // through.
             ObjectAnimationUsingKeyFrames objectAnimationUsingKeyFrames = new ObjectAnimationUsingKeyFrames();
             objectAnimationUsingKeyFrames.BeginTime = TimeSpan.FromMilliseconds(AnimationTime);
-            objectAnimationUsingKeyFrames.Duration = new TimeSpan();
+            objectAnimationUsingKeyFrames.Duration = TimeSpan.Zero;
             Storyboard.SetTargetProperty(objectAnimationUsingKeyFrames, new PropertyPath("Visibility"));
             Storyboard.SetTarget(objectAnimationUsingKeyFrames, frontBottom);
-            DiscreteObjectKeyFrame discreteObjectKeyFrame = new DiscreteObjectKeyFrame(Visibility.Hidden, new TimeSpan(0, 0, 0, 0, 0));
+            DiscreteObjectKeyFrame discreteObjectKeyFrame = new DiscreteObjectKeyFrame(Visibility.Hidden, TimeSpan.Zero);
             objectAnimationUsingKeyFrames.KeyFrames.Add(discreteObjectKeyFrame);
             storyboard.Children.Add(objectAnimationUsingKeyFrames);
 
@@ -248,8 +248,8 @@ namespace ZenroLix.Palette {
             Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath("RenderTransform.ScaleY"));
             Storyboard.SetTarget(doubleAnimation, frontTop);
             // Zero duration, so the top flap is back at full height at once.
-            doubleAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(0));
-            doubleAnimation.BeginTime = TimeSpan.FromSeconds(0);
+            doubleAnimation.Duration = new Duration(TimeSpan.Zero);
+            doubleAnimation.BeginTime = TimeSpan.Zero;
             doubleAnimation.From = 0;
             doubleAnimation.To = 1;
             storyboard.Children.Add(doubleAnimation);
@@ -258,10 +258,10 @@ namespace ZenroLix.Palette {
             // extra fold length.
             ObjectAnimationUsingKeyFrames objectAnimationUsingKeyFrames = new ObjectAnimationUsingKeyFrames();
             objectAnimationUsingKeyFrames.BeginTime = TimeSpan.FromMilliseconds(AnimationTime);
-            objectAnimationUsingKeyFrames.Duration = new TimeSpan();
+            objectAnimationUsingKeyFrames.Duration = TimeSpan.Zero;
             Storyboard.SetTargetProperty(objectAnimationUsingKeyFrames, new PropertyPath("Visibility"));
             Storyboard.SetTarget(objectAnimationUsingKeyFrames, frontBottom);
-            DiscreteObjectKeyFrame discreteObjectKeyFrame = new DiscreteObjectKeyFrame(Visibility.Visible, new TimeSpan(0, 0, 0, 0, 0));
+            DiscreteObjectKeyFrame discreteObjectKeyFrame = new DiscreteObjectKeyFrame(Visibility.Visible, TimeSpan.Zero);
             objectAnimationUsingKeyFrames.KeyFrames.Add(discreteObjectKeyFrame);
             storyboard.Children.Add(objectAnimationUsingKeyFrames);
 
