@@ -168,17 +168,17 @@ namespace ZenroLix.Palette {
         /// zero becomes 25, and a negative height becomes 0.
         /// </summary>
         protected void SizeChanged(object sender = null, SizeChangedEventArgs e = null) {
-            double a = 0, b = 0;
+            double width = 0, height = 0;
             // Until all three parts exist, both sizes fall back to the minimum.
             if ((paletteBack != null && paletteBottom != null && paletteTop != null)) {
-                a = paletteBack?.ActualWidth ?? 0;
-                b = (paletteBack?.ActualHeight ?? 0) + AdjustTop;
+                width = paletteBack?.ActualWidth ?? 0;
+                height = (paletteBack?.ActualHeight ?? 0) + AdjustTop;
             }
-            if (a <= 0) a = MINIMUM_SIZE;
-            if (b < 0) b = 0;
-            else if (b == 0) b = MINIMUM_SIZE;
-            MinHeight = b;
-            MinWidth = a;
+            if (width <= 0) width = MINIMUM_SIZE;
+            if (height < 0) height = 0;
+            else if (height == 0) height = MINIMUM_SIZE;
+            MinHeight = height;
+            MinWidth = width;
         }
 
         protected abstract UIElement GetContent { get; }
