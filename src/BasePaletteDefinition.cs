@@ -39,14 +39,14 @@ namespace ZenroLix.Palette {
         /// position 0 or -1.
         /// </summary>
         protected void MoveTo(string from, string to) {
-            int a = 0, b = 0;
+            int fromIndex = 0, toIndex = 0;
             if (!string.IsNullOrEmpty(from)) {
-                a = DefinitionNoCase.LastIndexOf(from[0]);
+                fromIndex = DefinitionNoCase.LastIndexOf(from[0]);
             }
             if (!string.IsNullOrEmpty(to)) {
-                b = DefinitionNoCase.LastIndexOf(to[0]);
+                toIndex = DefinitionNoCase.LastIndexOf(to[0]);
             }
-            MoveTo(a, b);
+            MoveTo(fromIndex, toIndex);
         }
 
         protected void MoveTo(int from, int to) {
