@@ -57,20 +57,20 @@ namespace ZenroLix.Palette {
         /// empty array never gets here.
         /// </summary>
         private void SetText() {
-            string[] a = (string[])Array;
-            Text = a[++pos];
+            string[] strings = (string[])Array;
+            Text = strings[++pos];
         }
 
         private void StartText() {
             // The chain of an earlier Array stops, so that only this one advances pos.
             CompletAnim -= chain;
             pos = -1;
-            string[] ss = (string[])Array;
+            string[] strings = (string[])Array;
             EndAnimationEventHandler d = null;
             d = new EndAnimationEventHandler(() => {
                 // Each finished char move shows the next string until the last one, then the
                 // handler removes itself.
-                if (pos + 1 < ss.Length) {
+                if (pos + 1 < strings.Length) {
                     Thread.Sleep(Pause);
                     SetText();
                 } else {
